@@ -5,6 +5,10 @@ namespace TurtleLib
 {
     public class Turtle : Games.TurtleLib.Turtle
     {
+        // The wrapper's own copy of the place and heading, which the base does not expose: y with
+        // its sign flipped, theta in radians clockwise from up.
+        private double x, y, theta;
+
         public Turtle()
         {
             this.x = 0;

@@ -384,6 +384,13 @@ namespace VisualTree
             return vbt;
         }
 
+        public override void Refresh()
+        {
+            // Under Mono the form's Refresh repaints its own children only, not the nodes in panel1.
+            panel1.Invalidate(true);
+            base.Refresh();
+        }
+
         private void Form1_Resize(object sender, EventArgs e)
         {
             int treeHeight = 1;
@@ -539,7 +546,16 @@ namespace VisualTree
         private static T TryParse(String inValue)
         {
             var converter = TypeDescriptor.GetConverter(typeof(T));
-            return (T)converter.ConvertFromString(null, System.Globalization.CultureInfo.InvariantCulture, inValue);
+            try
+            {
+                return (T)converter.ConvertFromString(null, System.Globalization.CultureInfo.InvariantCulture, inValue);
+            }
+            catch (Exception exp)
+            {
+                // The converter wraps the parse error (in an ArgumentException under Mono); the
+                // handlers ignore text that is not a T by catching FormatException.
+                throw new FormatException(exp.Message, exp);
+            }
         }
 
         /// <summary>

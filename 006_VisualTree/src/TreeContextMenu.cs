@@ -226,6 +226,9 @@ namespace VisualTree
             DropDownItems.Add(toolStripText);
 
             toolStripText.KeyPress += new KeyPressEventHandler(toolStripText_KeyPress); 
+            // Under Mono the drop-down takes Enter itself: no KeyPress '\r' arrives, and the text
+            // box item raises Click instead (a mouse click in the box does not).
+            toolStripText.Click += delegate { toolStripText_KeyPress(toolStripText, new KeyPressEventArgs('\r')); };
         }
 
         private void toolStripText_KeyPress(object sender, KeyPressEventArgs e)

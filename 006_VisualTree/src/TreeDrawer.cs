@@ -87,7 +87,7 @@ namespace VisualTree
 		   NodeColor = (Color)info.GetValue("NodeColor", typeof(Color));
 		   LineColor = (Color)info.GetValue("LineColor", typeof(Color));
 		   bgColor = (Color)info.GetValue("BGColor", typeof(Color));
-		   textFont = (Font) info.GetValue("textFont", typeof(Font));
+		   TextFont = (Font) info.GetValue("textFont", typeof(Font));
 		}
 		  
 		public virtual void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
@@ -99,7 +99,7 @@ namespace VisualTree
 			info.AddValue("NodeColor", NodeColor, typeof(Color));
 			info.AddValue("LineColor", LineColor, typeof(Color));
 			info.AddValue("BGColor", bgColor, typeof(Color));
-			info.AddValue("textFont", textFont, typeof(Font));
+			info.AddValue("textFont", TextFont, typeof(Font));
 		}
 
 		/// <summary>
