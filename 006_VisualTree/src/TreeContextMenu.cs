@@ -224,6 +224,9 @@ namespace VisualTree
             toolStripText.Size = new System.Drawing.Size(100, 23);
 
             DropDownItems.Add(toolStripText);
+            // Mono's finalizer of a text box item disposes its control through the window system,
+            // which crashes the program when it runs at exit.
+            GC.SuppressFinalize(toolStripText);
 
             toolStripText.KeyPress += new KeyPressEventHandler(toolStripText_KeyPress); 
             // Under Mono the drop-down takes Enter itself: no KeyPress '\r' arrives, and the text
