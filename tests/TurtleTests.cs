@@ -1,3 +1,4 @@
+using System;
 using TurtleLib;
 using Xunit;
 
@@ -10,6 +11,13 @@ namespace Tests
             Turtle t = new Turtle();
             t.SetDelay(0);
             return t;
+        }
+
+        [Fact]
+        public void TestTurtleLibRunsEveryStepOnEnter()
+        {
+            string printed = ConsoleRun.Main(Type.GetType("TestTurtleLib.Program, TestTurtleLib"), "\n\n\n\n");
+            Assert.Equal("", printed);
         }
 
         [Fact]
