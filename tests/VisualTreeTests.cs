@@ -36,7 +36,9 @@ namespace Tests
                 timer.Stop();
                 Form editor = Application.OpenForms.OfType<Form1<int>>().Single();
                 Assert.Same(tree, VisualBinTree<int>.GetTree());
+                Size size = editor.ClientSize;
                 editor.MainMenuStrip.Items[1].PerformClick(); // reset
+                Assert.Equal(size, editor.ClientSize);
                 editor.MainMenuStrip.Items[4].PerformClick(); // end
             };
             timer.Start();

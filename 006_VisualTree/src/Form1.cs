@@ -328,7 +328,7 @@ namespace VisualTree
             set
             {
                 bt = value;
-                this.Size = new Size(design.Width, design.Height);
+                this.ClientSize = new Size(design.Width, design.Height);
                 CleanTree(visualTreeRoot);
                 visualTreeRoot = DrawTree(bt, ClientSize.Width, new Point(0, 0));
                 Form1_Resize(null, null);
