@@ -140,6 +140,65 @@ namespace Tests
         }
 
         [Fact]
+        public void FileMenuSavesAndReadsOnlyWhatTheDialogChoseAndReportsABadFile()
+        {
+            BinNode<int> tree = Sample();
+            Form1<int> editor = new Form1<int>(tree);
+            ToolStripMenuItem file = (ToolStripMenuItem)editor.MainMenuStrip.Items[0];
+            string path = Path.GetFullPath("tree.v3");
+            File.WriteAllText(path, "not a tree");
+
+            Field<SaveFileDialog>(editor, "saveFileDialog1").FileName = path;
+            Answer("Cancel");
+            file.DropDownItems[0].PerformClick();
+            Assert.Equal("not a tree", File.ReadAllText(path));
+
+            Field<OpenFileDialog>(editor, "openFileDialog1").FileName = path;
+            Answer("Open", "OK");
+            file.DropDownItems[1].PerformClick();
+            Assert.Same(tree, editor.Bt);
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+
+            Answer("Save", "OK");
+            file.DropDownItems[0].PerformClick();
+            Answer("Open");
+            file.DropDownItems[1].PerformClick();
+            Assert.NotSame(tree, editor.Bt);
+            Assert.Equal(Form1<int>.PreOrderTraversal(tree), Form1<int>.PreOrderTraversal(editor.Bt));
+            File.Delete(path);
+        }
+
+        // Clicks the buttons named, one after the other, as each shows in a dialog.
+        private static void Answer(params string[] buttons)
+        {
+            System.Threading.Thread thread = new System.Threading.Thread(delegate()
+            {
+                foreach (string text in buttons)
+                {
+                    Button button = null;
+                    while (button == null)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                        try
+                        {
+                            button = Application.OpenForms.Cast<Form>().ToArray().SelectMany(Buttons)
+                                .FirstOrDefault(b => b.Text == text && b.Visible && b.IsHandleCreated);
+                        }
+                        catch (System.InvalidOperationException) { } // a dialog changed while it was read
+                    }
+                    button.BeginInvoke(new MethodInvoker(button.PerformClick));
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        private static System.Collections.Generic.IEnumerable<Button> Buttons(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(Buttons).Concat(control.Controls.OfType<Button>());
+        }
+
+        [Fact]
         public void DesignRoundTripKeepsColoursFontAndClampedSize()
         {
             Design design = Design.Instance();
@@ -158,6 +217,17 @@ namespace Tests
             Assert.Equal(300, read.Height);
             Assert.Equal(Color.Red.ToArgb(), read.NodeColor.ToArgb());
             Assert.Equal(FontFamily.GenericSerif.Name, Design.TextFont.FontFamily.Name);
+
+            // "שמור עיצוב" saves it, the next editor loads it, and one that can't be read is passed over.
+            Form1<int> editor = new Form1<int>(Sample());
+            ((ToolStripMenuItem)editor.MainMenuStrip.Items[3]).DropDownItems[6].PerformClick();
+            design.NodeColor = Color.Blue;
+            new Form1<int>(Sample());
+            Assert.Equal(Color.Red.ToArgb(), design.NodeColor.ToArgb());
+            string path = @"c:\\visualTree\VisualTree.ini";
+            File.WriteAllText(path, "not a design");
+            new Form1<int>(Sample());
+            File.Delete(path);
         }
     }
 }

@@ -369,7 +369,7 @@ namespace VisualTree
             Debug.WriteLine("location =" + location);
 
             // draw the subTrees
-            double singlewidth = width / (treeWidth[0] + treeWidth[1]);
+            double singlewidth = (double)width / (treeWidth[0] + treeWidth[1]);
             if (bt.GetLeft() != null)
                 vbt.LeftNode = DrawTree(bt.GetLeft(), (int)(singlewidth * treeWidth[0]),
                         new Point(location.X, location.Y + VisualNode<T>.VisualNodeHeight));
@@ -411,7 +411,7 @@ namespace VisualTree
                 vbt.Size = new Size(width, VisualNode<T>.VisualNodeHeight);
 
                 // calculate TreeWidth
-                double singlewidth = width / (vbt.TreeWidth[0] + vbt.TreeWidth[1]);
+                double singlewidth = (double)width / (vbt.TreeWidth[0] + vbt.TreeWidth[1]);
 
                 if (vbt.LeftNode != null)
                     ResizeTree(vbt.LeftNode, (int)(singlewidth * vbt.TreeWidth[0]),
@@ -468,7 +468,7 @@ namespace VisualTree
                 T val = TryParse(e.Text);
                 vbt.Bt.SetLeft(new BinNode<T>(val));
                 int[] treeWidth = TreeWidth(vbt.Bt);
-                double singlewidth = vbt.Width / (treeWidth[0] + treeWidth[1]);
+                double singlewidth = (double)vbt.Width / (treeWidth[0] + treeWidth[1]);
 
                 vbt.LeftNode = DrawTree(vbt.Bt.GetLeft(), (int)(singlewidth * treeWidth[0]),
                         new Point(vbt.Location.X, vbt.Location.Y + VisualNode<T>.VisualNodeHeight));
@@ -486,7 +486,7 @@ namespace VisualTree
                 T val = TryParse(e.Text);
                 vbt.Bt.SetRight(new BinNode<T>(val));
                 int[] treeWidth = TreeWidth(vbt.Bt);
-                double singlewidth = vbt.Width / (treeWidth[0] + treeWidth[1]);
+                double singlewidth = (double)vbt.Width / (treeWidth[0] + treeWidth[1]);
 
                 vbt.RightNode = DrawTree(vbt.Bt.GetRight(), (int)(singlewidth * treeWidth[1]),
                         new Point(vbt.Location.X + (int)(singlewidth * treeWidth[0]),
@@ -502,6 +502,7 @@ namespace VisualTree
             VisualNode<T> vbt = VisualNode<T>.ClickedNode;
             vbt.Bt.SetLeft(null);
             removeSubTree(vbt.LeftNode);
+            vbt.LeftNode = null;
             vbt.Invalidate();
             Form1_Resize(null, null);
         }
@@ -511,6 +512,7 @@ namespace VisualTree
             VisualNode<T> vbt = VisualNode<T>.ClickedNode;
             vbt.Bt.SetRight(null);
             removeSubTree(vbt.RightNode);
+            vbt.RightNode = null;
             vbt.Invalidate();
             Form1_Resize(null, null);
         }
@@ -522,6 +524,7 @@ namespace VisualTree
                 removeSubTree(vbt.LeftNode);
                 removeSubTree(vbt.RightNode);
                 panel1.Controls.Remove(vbt);
+                vbt.Dispose();
                 vbt = null;
             }
         }
@@ -641,7 +644,7 @@ namespace VisualTree
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             thread.Join();
-            return fileDialog.FileName;
+            return state.result == DialogResult.OK ? fileDialog.FileName : "";
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)
@@ -668,8 +671,19 @@ namespace VisualTree
 
                 Stream fs = File.Open(path, FileMode.Open, FileAccess.Read);
                 TextReader r = new StreamReader(fs);
-                sbt = (MyTreeNode<T>)s.Deserialize(r);
-                r.Close();
+                try
+                {
+                    sbt = (MyTreeNode<T>)s.Deserialize(r);
+                }
+                catch (InvalidOperationException exp)
+                {
+                    MessageBox.Show(exp.Message, readToolStripMenuItem.ToolTipText);
+                    return;
+                }
+                finally
+                {
+                    r.Close();
+                }
                 Bt = MyTreeNode<T>.CopyTree(sbt);
             }
         }
@@ -690,8 +704,16 @@ namespace VisualTree
             {
                 FileStream fs = new FileStream(path, FileMode.Open);
                 SoapFormatter formatter = new SoapFormatter();
-                design = (Design)formatter.Deserialize(fs);
-                fs.Close();
+                formatter.Binder = new DesignBinder();
+                try
+                {
+                    design = (Design)formatter.Deserialize(fs);
+                }
+                catch (Exception exp) { } // an unreadable file leaves the defaults
+                finally
+                {
+                    fs.Close();
+                }
             }
         }
 

@@ -80,6 +80,8 @@ namespace VisualTree
         protected Design(System.Runtime.Serialization.SerializationInfo info, 
 			System.Runtime.Serialization.StreamingContext context) 
 		{
+		   // The setters below write into the shared instance; the first Design read becomes it.
+		   if (instance == null) instance = this;
 		   // Goes through the clamped setters, so stored values below 100 load as 100.
 		   Width = info.GetInt32("Width");
 		   Height = info.GetInt32("Height");
@@ -107,6 +109,20 @@ namespace VisualTree
 		/// </summary>
 		protected Design(){}
 
+    }
+
+    /// <summary>
+    /// Lets a settings file name only the types that a saved Design holds.
+    /// </summary>
+    class DesignBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            foreach (Type type in new Type[] { typeof(Design), typeof(Color), typeof(Font), typeof(FontStyle), typeof(GraphicsUnit) })
+                if (type.FullName == typeName)
+                    return type;
+            throw new System.Runtime.Serialization.SerializationException(typeName);
+        }
     }
 
     /// <summary>

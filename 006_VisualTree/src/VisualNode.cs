@@ -103,7 +103,9 @@ namespace VisualTree
             gp.AddEllipse(center - radius, 0, radius * 2, radius * 2);
             // The hit region is rebuilt on every paint, so clicks are tested against the circle
             // from the latest paint.
+            if (region != null) region.Dispose();
             region = new System.Drawing.Region(gp);
+            gp.Dispose();
 
             gc.DrawString(bt.GetValue().ToString(), Design.TextFont, design.textBrush,
                 center - radius / 2 + Design.TextFont.Size / 2, radius / 2);
@@ -132,6 +134,7 @@ namespace VisualTree
             radius = Math.Max(1, this.ClientSize.Height / 4);
             VisualTree.Design.TextFont = new System.Drawing.Font(VisualTree.Design.TextFont.FontFamily, radius / 2f);
             this.Invalidate();
+            gc.Dispose();
         }
 
         private void VisualNode_MouseClick(object sender, MouseEventArgs e)
