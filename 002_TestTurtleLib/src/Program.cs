@@ -12,18 +12,18 @@ namespace TestTurtleLib
       Console.ReadLine();
       // Heading is given as a negative angle here.
       t.SetHeading(-30);
-      ((Games.TurtleLib.Turtle)t).TailDown();
-      ((Games.TurtleLib.Turtle)t).SetDelay(0);
+      t.TailDown();
+      t.SetDelay(0);
       // Each ReadLine pauses until Enter so the previous turtle step can be watched before the
       // next one runs.
       Console.ReadLine();
-      ((Games.TurtleLib.Turtle)t).TailDown();
+      t.TailDown();
       t.MoveTo(-300, 150);
       Console.ReadLine();
       // Returns the turtle to its home position after the move to (-300, 150).
       t.MoveHome();
       Console.ReadLine();
-      ((Games.TurtleLib.Turtle)t).TailDown();
+      t.TailDown();
       t.MoveTo(-300, -150);
       t.MoveTo(0, 0);
    }
