@@ -14,10 +14,6 @@ namespace TurtleLib
             this.x = 0;
             this.y = 0;
             this.theta = 0;
-
-            x = 0;
-            y = 0;
-            theta = 0;
         }
 
         public void TurnLeft(double degrees)
