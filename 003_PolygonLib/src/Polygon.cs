@@ -36,7 +36,7 @@ namespace PolygonLib
             double x, y;
             // Each vertex is one equal step of the full circle; e.g. nVerts = 4 gives a step of
             // PI/2, so vertices fall at 0, 90, 180 and 270 degrees.
-            double step = 2.0 * Math.PI / (double)nVerts;
+            double step = 2.0 * Math.PI / nVerts;
             for (int i = 0; i < nVerts; i++)
             {
                 //calculate vertex coordinates
@@ -160,7 +160,7 @@ namespace PolygonLib
         {
             double x = 0.0;
             double y = 0.0;
-            double count = (double)nVerts;
+            double count = nVerts;
             Node<Point> currentP = verts.GetFirst();
             for (int i = 0; i < nVerts; i++)
             {
