@@ -10,17 +10,17 @@ namespace PolygonLibTest
       {
         static void Main(string[] args)
         {
-            int rodjana_trkala = 12;
-            double poluprec_trkala = 100.0;
+            int teeth = 12;
+            double radius = 100.0;
             double one_step = 1.5;
 
-            Wheel W1 = new Wheel(rodjana_trkala, poluprec_trkala);
-            Wheel W2 = new Wheel(rodjana_trkala, poluprec_trkala);
+            Wheel W1 = new Wheel(teeth, radius);
+            Wheel W2 = new Wheel(teeth, radius);
             // Integer division: 180 / 12 gives 15, so W2 turns 195 degrees, offsetting its spokes
             // by half a 30-degree spoke gap so they interleave with W1's.
-            W2.Rotate(180 + 180 / rodjana_trkala);
+            W2.Rotate(180 + 180 / teeth);
             // Moving by two radii puts W2's centre at (200, 0), so the rims touch at x = 100.
-            W2.Move(2 * poluprec_trkala, 0);
+            W2.Move(2 * radius, 0);
             Console.ReadKey(true);
          
 
