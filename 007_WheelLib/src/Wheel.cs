@@ -10,7 +10,7 @@ namespace WheelLib
         private Point cent;
         private Polygon body;
 
-        // Konstruktor z poètem zubù a polomìrem vnìjší kružnice
+        // Konstruktor z počtem zubů a poloměrem vnější kružnice
         public Wheel(int teeth, double r)
         {
             double alf, tmp1, tmp2;
@@ -30,7 +30,7 @@ namespace WheelLib
 
             double x, y;
 
-            // Jednotlivé body na obvodu pomocí tmp1 a tmp2 (budou polomìry) a úhlu alf
+            // Jednotlivé body na obvodu pomocí tmp1 a tmp2 (budou poloměry) a úhlu alf
             for (int i = 0; i < teeth; i++)
             {
                 x = tmp2 * Math.Cos(-1.5 * alf + 4 * alf * i);
@@ -50,17 +50,17 @@ namespace WheelLib
                 body.AddPoint(new Point(x, y));
             }
 
-            // Scale ozubení podle pomìru polomìru t©Žížky k polomìru vnìjší kružnice
+            // Scale ozubení podle poměru poloměru t©Žížky k poloměru vnější kružnice
             body.Scale(r / rad, r / rad);
         }
 
-        // Otoèení ozubeného kola kolem vlastní osy
+        // Otočení ozubeného kola kolem vlastní osy
         public void Rotate(double angle)
         {
             body.Rotate(cent, angle);
         }
 
-        // Pøesunutí ozubeného kola
+        // Přesunutí ozubeného kola
         public void Move(double dX, double dY)
         {
             body.Move(dX, dY);
