@@ -88,16 +88,16 @@ namespace VisualTree
         /// In-order text in which each empty subtree prints as one space. A leaf holding 5 gives "
         /// 5  ".
         /// </summary>
-        public override string ToString() { return ToooString(this); }
-        private string ToooString(MyTreeNode<T> node)
+        public override string ToString() { return ToString(this); }
+        private string ToString(MyTreeNode<T> node)
         {
             if (node == null)
                 return " ";
             // # non empty tree "left root right"
             else
-                return  ToooString(node.left) + " "
+                return  ToString(node.left) + " "
                           + node.info + " "
-                          + ToooString(node.right);
+                          + ToString(node.right);
         }
     }
 }
