@@ -1,6 +1,6 @@
 namespace VisualTree
 {
-    internal enum Sizes
+    internal enum Sides
     {
         Left, Right
     }
