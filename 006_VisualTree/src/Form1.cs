@@ -636,7 +636,7 @@ namespace VisualTree
         private String getFileName(FileDialog fileDialog)
         {
             fileDialog.InitialDirectory = defaultPath;
-            DirectoryInfo dirinfo = Directory.CreateDirectory(defaultPath);
+            Directory.CreateDirectory(defaultPath);
             DialogState state = new DialogState();
             state.dialog = fileDialog;
 
@@ -655,7 +655,6 @@ namespace VisualTree
                 XmlSerializer s = new XmlSerializer(typeof(MyTreeNode<T>));
                 Stream fs = File.Open(path, FileMode.Create, FileAccess.Write);
                 TextWriter w = new StreamWriter(fs);
-                MyTreeNode<T> mbt = new MyTreeNode<T>(Bt);
                 s.Serialize(w, new MyTreeNode<T>(Bt));
                 w.Close();
             }
@@ -690,7 +689,7 @@ namespace VisualTree
 
         private void saveDesighToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DirectoryInfo dirinfo = Directory.CreateDirectory(defaultPath);
+            Directory.CreateDirectory(defaultPath);
             FileStream fs = new FileStream(defaultPath + "\\" + designFile, FileMode.Create);
             SoapFormatter formatter = new SoapFormatter();
             formatter.Serialize(fs, design);
